@@ -88,8 +88,9 @@ public class GManager : MonoBehaviour {
     //操作を可能にする
     public bool canOparation = true;
 
-    //操作の仕方、コントローラーなら１、それ以外は0
-    public int inputType;
+    //操作の仕方、コントローラーならController、それ以外はKeyboard
+    public enum InputType { Keyboard, Controller }
+    public InputType inputType;
 
     //スクリーンの設定
 
@@ -99,7 +100,7 @@ public class GManager : MonoBehaviour {
 
     public bool Selectinvalid = false;
 
-    public bool[] achievements = new bool[25];
+    public bool[] achievements = new bool[35];
 
     /// <summary>
     /// Only the first instance survives scene loads; later copies destroy their own object, so they
@@ -129,10 +130,10 @@ public class GManager : MonoBehaviour {
 
             if (controllers[0] == "") {
 
-                inputType = 0;
+                inputType = InputType.Keyboard;
             } else {
 
-                inputType = 1;
+                inputType = InputType.Controller;
                 Debug.Log(controllers[0]);
 
             }
