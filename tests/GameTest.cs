@@ -56,6 +56,35 @@ public abstract class GameTest : IDisposable
 
     protected static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 
+    protected GameObject options, logo, title, select;
+
+    private void Panels()
+    {
+        if (options != null) return;
+        options = new GameObject("Options");
+        logo = new GameObject("Logo");
+        title = new GameObject("Title");
+        select = new GameObject("Select");
+    }
+
+    /// <summary>A menu button as the scene holds it: its Button calls OptionTitle.OnClick.</summary>
+    protected OptionTitle Button(int whatButton, Type control = null)
+    {
+        OptionTitle option = null;
+        Host.Build(() =>
+        {
+            Panels();
+            var go = new GameObject("Button " + whatButton);
+            if (control != null) go.AddComponent(control);
+            option = go.AddComponent<OptionTitle>().Set("whatButton", whatButton)
+                .Set("OptionUI", options).Set("Rogo", logo).Set("TitleUI", title).Set("SelectUI", select);
+            go.AddComponent<Button>().onClick.AddListener(option.OnClick);
+        });
+        return option;
+    }
+
+    protected static void Click(OptionTitle option) { option.GetComponent<Button>().onClick.Invoke(); }
+
     /// <summary>What every play scene holds that the runner and its helpers look up.</summary>
     protected class Play
     {
