@@ -107,7 +107,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float pitch = 1f;
         /// <summary>Every clip PlayOneShot was given, in order.</summary>
         [NonSerialized] public readonly List<AudioClip> oneShots = new List<AudioClip>();
@@ -147,7 +146,6 @@ namespace UnityEngine
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(GetBool("OnGround") ? "Grounded" : "Airborne"); }
     }
 

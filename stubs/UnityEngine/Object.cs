@@ -153,9 +153,7 @@ namespace UnityEngine
         internal int resumeFrame;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -175,7 +173,7 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        internal void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 pos = position;
             Quaternion rot = rotation;
