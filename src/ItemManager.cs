@@ -43,7 +43,8 @@ public class ItemManager : MonoBehaviour
 
         anim.Stop();//アニメーション
 
-        // 999 means no item is held and 998 means an item effect is running; neither can be used.
+        // 999 means no item is held and 998 means the roulette turns or an item effect is running;
+        // neither can be used.
         confItem = 999;
     }
 
@@ -65,6 +66,7 @@ public class ItemManager : MonoBehaviour
         // roll or an effect are ignored.
         if (confItem == 999) {
 
+            confItem = 998;
             anim.Play();//アニメーション再生
             audio.PlayOneShot(sounda);//音再生
 

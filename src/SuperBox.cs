@@ -34,9 +34,7 @@ public class SuperBox : MonoBehaviour
             {
                 Touched = false;
 
-                // Passing a Transform makes the effect a child of this box, so destroying the box
-                // right after destroys the effect too.
-                Instantiate(Effect, pos);
+                Instantiate(Effect, pos.position, pos.rotation);
 
                 // 自分を消す
                 Destroy(gameObject);

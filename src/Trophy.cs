@@ -22,13 +22,13 @@ public class Trophy : MonoBehaviour
         // into itself.
         if(getTrophyNum != 21)
         {
-            for(int i = 1; i > 18; i++)
+            for(int i = 1; i <= 18; i++)
             {
                 if(GManager.instance.achievements[i] == false)
                 {
                     break;
                 }
-                getTrophy(21);
+                if(i == 18) getTrophy(21);
             }
         }
     }

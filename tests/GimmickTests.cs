@@ -120,6 +120,7 @@ public class GimmickTests : GameTest
         Assert.Single(Host.Objects("Blast(Clone)"));
         Host.Frame();
         Assert.True(block == null);
+        Assert.Single(Host.Objects("Blast(Clone)"));
 
         Host.Trigger(zone.gameObject, p.runner);
         Assert.Equal(new Color(0.2f, 0.3f, 0.4f, 1f), sun.color);
@@ -142,7 +143,6 @@ public class GimmickTests : GameTest
             goal = Make<effect>().Set("or", true);
             pipe = Make<effect>();
             popup = Make<speedup>();
-            Make<effect>().Set("startDisplay", true);
         });
         Host.Frame();
         Host.Trigger(passed.gameObject, p.runner);
@@ -153,9 +153,14 @@ public class GimmickTests : GameTest
         Assert.True(effect == null);
         Host.Run(1f);
         Assert.True(goal == null);
-        Host.Run(0.3f);
-        Assert.Equal("TitleMenu", SceneManager.GetActiveScene().name);
+        Host.Run(8.9f);
+        Assert.True(passed != null);
+        Host.Run(0.12f);
         Assert.True(passed == null);
+
+        Host.Build(() => Make<effect>().Set("startDisplay", true));
+        Host.Run(3.3f);
+        Assert.Equal("TitleMenu", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

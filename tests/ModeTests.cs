@@ -236,13 +236,21 @@ public class ModeTests : GameTest
         var seen = new HashSet<int>();
         for (int round = 0; round < 80 && seen.Count < 7; round++)
         {
+            List<AudioClip> sounds = items.GetComponent<AudioSource>().oneShots;
+            int played = sounds.Count;
             Host.Build(() => medal = Box<ItemMedal>("Medal", "Untagged", Vector3.zero, Vector3.one).gameObject);
             Host.Frame();
             Host.Trigger(medal, p.runner);
             Host.Frame();
             Assert.True(medal == null);
             Assert.True(items.GetComponent<Animation>().isPlaying);
-            Host.Run(4.02f);
+            Host.Run(2f);
+            Host.Build(() => medal = Box<ItemMedal>("Medal", "Untagged", Vector3.zero, Vector3.one).gameObject);
+            Host.Frame();
+            Host.Trigger(medal, p.runner);
+            Assert.Equal(played + 1, sounds.Count);
+            Host.Press("forward");
+            Host.Run(2.02f);
             int item = System.Array.FindIndex(sprites, s => s.activeSelf);
             seen.Add(item);
             Host.Build(() => medal = Box<ItemMedal>("Medal", "Untagged", Vector3.zero, Vector3.one).gameObject);
@@ -282,6 +290,7 @@ public class ModeTests : GameTest
             Assert.Equal(item < 2, sprites[item].activeSelf);
             Host.Run(5.1f);
             Assert.DoesNotContain(sprites, s => s.activeSelf);
+            Assert.Equal(played + 3, sounds.Count);
         }
         Assert.Equal(7, seen.Count);
     }

@@ -123,6 +123,11 @@ public class TrophyTests : GameTest
         return Enumerable.Range(0, gm.achievements.Length).Where(i => gm.achievements[i]).ToArray();
     }
 
+    private void HoldOneToEighteenBut(int missing)
+    {
+        for (int i = 1; i <= 18; i++) gm.achievements[i] = i != missing;
+    }
+
     [Fact]
     public void AJetpackDeathAwardsItsLadderOnceEach()
     {
@@ -142,6 +147,11 @@ public class TrophyTests : GameTest
         Assert.Equal(new[] { 30, 31, 32 }, Awarded(() => { gm.Stage = 99999; gm.Score = 30000; gm.Death = true; }));
         Assert.Equal(new[] { 14, 15, 17 }, Awarded(() => { gm.Stage = 8; gm.missCount = 500; gm.endlessPlayCount = 100; gm.Death = true; }));
         Assert.Empty(Awarded(() => { gm.Stage = 10; gm.missCount = 499; gm.endlessPlayCount = 99; gm.Death = true; }));
+
+        Assert.DoesNotContain(21, Awarded(() => { HoldOneToEighteenBut(16); gm.Stage = 8; gm.missCount = 500; gm.Death = true; }));
+        int notices = Host.Objects("Notice(Clone)").Length;
+        Assert.Contains(21, Awarded(() => { HoldOneToEighteenBut(14); gm.Stage = 8; gm.missCount = 500; gm.Death = true; }));
+        Assert.Equal(notices + 2, Host.Objects("Notice(Clone)").Length);
     }
 
     [Fact]
