@@ -43,6 +43,8 @@ public static class Program
         Host.Press("Jump");
         Host.Frames(2);
         Console.WriteLine($"  Jump pressed on the floor: vertical speed {runner.GetComponent<Rigidbody>().velocity.y}, sounds {string.Join(", ", runner.GetComponent<AudioSource>().oneShots)}");
+        Host.Trigger(Host.Objects("Coin")[0], runner);
+        Console.WriteLine($"  a coin of a segment touched: coins {gm.coin}");
         Host.Run(25f);
         AudioSource music = GameObject.Find("BGM Manager").GetComponent<AudioSource>();
         Console.WriteLine($"  after 30 s: score {gm.Score}, level {gm.level}, music pitch {music.pitch:F3}, segments {Host.Objects("Segment(Clone)").Length}");
@@ -97,6 +99,9 @@ public static class Program
     private static void BuildEndless()
     {
         GameObject segment = Host.Prefab("Segment");
+        BoxCollider coin = new GameObject("Coin") { tag = "coin" }.AddComponent<BoxCollider>();
+        coin.gameObject.AddComponent<Coin>();
+        coin.transform.parent = segment.transform;
         runGame game = Make<runGame>("EndlessManager");
         for (int i = 1; i <= 20; i++) game.Set("objects" + i, segment);
         Make<AudioSource>("BGM Manager").gameObject.AddComponent<BGMManager>().Set("BGM", new AudioClip { name = "endless music" });

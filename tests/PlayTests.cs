@@ -8,7 +8,7 @@ using Xunit;
 public class PlayTests : GameTest
 {
     private Play p;
-    private TextMeshProUGUI readyText, scoreText, levelText, tutorialText;
+    private TextMeshProUGUI readyText, scoreText, coinText, levelText, tutorialText;
     private Image[] medals;
     private AudioSource loop;
     private Particle particle;
@@ -27,6 +27,8 @@ public class PlayTests : GameTest
             readyText.gameObject.AddComponent<Ready>().Set("cardNameText", readyText).Set("skybox1", sky1).Set("skybox2", sky2);
             scoreText = Text("Score");
             scoreText.gameObject.AddComponent<Score>().Set("cardNameText", scoreText);
+            coinText = Text("Coins");
+            coinText.gameObject.AddComponent<Score>().Set("cardNameText", coinText).Set("coin", true);
             levelText = Text("Level");
             levelText.gameObject.AddComponent<level>().Set("cardNameText", levelText).Set("UP", up);
             medals = new Image[3];
@@ -77,15 +79,26 @@ public class PlayTests : GameTest
         Assert.Equal(12f, Velocity.y);
         Assert.Equal(p.jump1, p.runnerAudio.oneShots.Last());
 
+        GameObject[] pickups = null;
+        Host.Build(() => pickups = new[] { Box<Coin>("Coin", "coin", Vector3.zero, Vector3.one).gameObject, Box<Coin>("Coin", "coin", Vector3.zero, Vector3.one).gameObject,
+            Box<StageMedal>("Medal", "Untagged", Vector3.zero, Vector3.one).gameObject, Box<StageMedal>("Medal", "Untagged", Vector3.zero, Vector3.one).gameObject });
+        Host.Trigger(pickups[0], Box<BoxCollider>("Crate", "box", Vector3.zero, Vector3.one).gameObject);
+        Host.Frame();
+        Assert.True(pickups[0] != null);
+        Assert.Equal(0, gm.coin);
+        foreach (GameObject pickup in pickups) Host.Trigger(pickup, p.runner);
+        Host.Frame();
+        Assert.DoesNotContain(pickups, pickup => pickup != null);
+        Assert.Equal(("2", "super"), (coinText.text, medals[1].sprite.name));
         gm.Score = 700;
-        gm.nowMedal = 2;
         gm.TotalScore = 100;
+        gm.allCoin = 5;
         Host.Collide(p.runner, p.goalLine);
         Host.Frame();
         Assert.True(gm.GOAL);
         Assert.True(p.goal.activeSelf && p.buttons.activeSelf);
         Assert.Equal(p.goalSound, p.runnerAudio.oneShots.Last());
-        Assert.Equal((2, 800), (gm.medalNumber[2], gm.TotalScore));
+        Assert.Equal((2, 800, 7), (gm.medalNumber[2], gm.TotalScore, gm.allCoin));
         gm.nowMedal = 1;
         Host.Collide(p.runner, p.goalLine);
         Host.Frame();
