@@ -50,9 +50,7 @@ public class Particle : MonoBehaviour
             MoveParticle(3);
         }
 
-        // Stage 99999 also passes this test, so on that stage each frame runs mode 3 and then mode
-        // 2.
-        if (GManager.instance.Stage != 999 && GManager.instance.Stage != 9999)//정상
+        if (GManager.instance.Stage != 999 && GManager.instance.Stage != 9999 && GManager.instance.Stage != 99999)//정상
         {
             MoveParticle(2);
         }

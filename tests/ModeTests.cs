@@ -168,6 +168,7 @@ public class ModeTests : GameTest
             fever.Set("feverBGM", Clip("fever")).Set("fever", Host.Prefab("FeverUI")).Set("feverEffect", new GameObject("FeverEffect")).Set("itemMedal", Host.Prefab("ItemMedal"));
             gauge = Make<Slider>("Gauge");
             gauge.gameObject.AddComponent<JetPackTimes>().Set("type", 1).Set("slider", gauge);
+            Make<Particle>("Particle");
         });
         return (fever, gauge, vignette, music);
     }
@@ -180,6 +181,7 @@ public class ModeTests : GameTest
         Assert.Equal(10, Laid().Length);
         Host.Run(2.6f);
         Host.Frame();
+        Assert.Equal(p.runner.transform.position.x - 25, GameObject.Find("Particle").transform.position.x);
         Assert.Single(Host.Objects("ItemMedal(Clone)"));
         Assert.Equal(-240f * 5f + 1100f, Host.Objects("ItemMedal(Clone)")[0].transform.position.x);
 
