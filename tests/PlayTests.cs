@@ -117,6 +117,9 @@ public class PlayTests : GameTest
             Assert.Equal(expected, p.runnerAudio.oneShots.Last());
         }
         Assert.Equal(4, gm.jumpCount);
+        Assert.False(p.runner.GetComponent<Animator>().applyRootMotion);
+        Host.Frame();
+        Assert.True(p.runner.GetComponent<Animator>().applyRootMotion);
 
         p.floor.SetActive(false);
         Host.Frames(2);

@@ -357,6 +357,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                 if (hitInfo.collider.gameObject.tag != "coin")
                 {
                     m_IsGrounded = true;
+                    m_Animator.applyRootMotion = true;
                 }
                 else
                 {
