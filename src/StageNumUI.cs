@@ -75,14 +75,23 @@ public class StageNumUI : MonoBehaviour
         SceneBool = Scene;
         cardNameText.text = StageName;
         GoStage = Stage;
+        canMove = true;
+    }
+
+    /// <summary>
+    /// Called by the stage trigger the player leaves, so a later Jump press no longer acts on its
+    /// selection.
+    /// </summary>
+    public void leaveUI()
+    {
+        canMove = false;
     }
 
     void Update()
     {
         // Selectinvalid is forced true at the end of every frame, so the flag only blocks input
         // when something else clears it.
-        canMove = false;
-        if(GManager.instance.Selectinvalid && GManager.instance.canOparation)
+        if(canMove && GManager.instance.Selectinvalid && GManager.instance.canOparation)
         {
             if (CrossPlatformInputManager.GetButtonDown("Jump") || Input.GetKeyDown(KeyCode.UpArrow))
             {

@@ -71,9 +71,8 @@ public class StageUI : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
-            // Only the panel is hidden on exit; the last selection stays in StageNumUI, so a Jump
-            // press after leaving still acts on it.
             Panel.SetActive(false);
+            NumUI.leaveUI();
         }
     }
 }

@@ -118,10 +118,15 @@ public class HubTests : GameTest
         Assert.Equal(new Vector3(-60f, 1.6f, -1.3f), p.runner.transform.position);
         Assert.DoesNotContain(true, Music());
 
-        Host.Trigger(entries[1].gameObject, p.runner, "OnTriggerStay");
-        Assert.False(special.activeSelf);
         Host.Trigger(gate.gameObject, p.runner, "OnTriggerExit");
         Assert.False(panel.activeSelf);
+        Host.Trigger(entries[1].gameObject, p.runner, "OnTriggerStay");
+        Assert.False(special.activeSelf);
+        Host.Trigger(entries[1].gameObject, p.runner, "OnTriggerExit");
+        Host.Press("Jump");
+        Host.Run(0.3f);
+        Assert.Equal(new Vector3(-60f, 1.6f, -1.3f), p.runner.transform.position);
+        Host.Trigger(entries[1].gameObject, p.runner, "OnTriggerStay");
         Host.Press("Jump");
         Host.Run(0.3f);
         Assert.Equal(new Vector3(230f, 1.6f, -1.3f), p.runner.transform.position);
