@@ -36,7 +36,7 @@ public class BGMManager : MonoBehaviour {
     public void BGMPause(bool pause) {
 
 
-        // In stage 99999 a pause stops the music and resuming starts BGM again from the beginning.
+        // In stage 99999 a pause stops the music and resuming starts it again from the beginning.
         if (GManager.instance.Stage != 99999) {
 
             if (pause) {
@@ -55,7 +55,7 @@ public class BGMManager : MonoBehaviour {
 
             } else {
             
-                audioSource.PlayOneShot(BGM);
+                audioSource.Play();
             }
         
         }

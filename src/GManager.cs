@@ -145,9 +145,7 @@ public class GManager : MonoBehaviour {
 
         int medal = 0;
 
-        // The loop stops at index 38, so the last entry in medalNumber is never added to the
-        // total.
-        for(int i = 0; 39 > i; i++) { 
+        for(int i = 0; 40 > i; i++) { 
 
             medal +=  medalNumber[i];
         }

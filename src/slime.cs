@@ -37,6 +37,7 @@ public class slime : MonoBehaviour
     private void OnCollisionEnter(Collision collision) {
         // Only non-turtles are crushed by objects tagged "box".
         if(!turtle && collision.gameObject.tag == "box" && !played){
+            played = true;
             GManager.instance.Score += 600;
             audioSource.PlayOneShot(Sound_Effect);
             rigidBody.AddForce(Vector3.up*0.15f,ForceMode.Impulse);

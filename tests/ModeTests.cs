@@ -208,7 +208,7 @@ public class ModeTests : GameTest
         Host.Run(0.2f);
         Assert.Equal(1, gm.level);
         Assert.Equal(0f, vignette.intensity.value);
-        Assert.Equal(p.music, p.bgmAudio.oneShots.Last());
+        Assert.True(p.bgmAudio.isPlaying);
         Assert.Equal(1f, p.runner.GetComponent<Animator>().speed);
     }
 

@@ -253,8 +253,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			if(bug && !title)
 			{ 
 				m_Character.Move(m_Move, crouch, m_Jump);
-				m_Jump = false;
 			}
+			m_Jump = false;
 
 			bug = true;
 		}
