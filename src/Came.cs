@@ -11,6 +11,8 @@ public class Came : MonoBehaviour {
     Camera cam;
 
     float timeGOAL; //ゴールしてからの経過時間
+
+    bool kick; // A press seen in Update, kept for the next physics step.
     //カメラの揺れの処理
     #region カメラの揺れ
     public void Shake(float duration ,float magnitude) {
@@ -51,7 +53,11 @@ public class Came : MonoBehaviour {
         transform.position = tmppos;
     }
 
-    
+    void Update () {
+
+        kick |= Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.DownArrow) || CrossPlatformInputManager.GetButtonDown("forward");
+    }
+
     void FixedUpdate () {
 
         if (GManager.instance.Start) {
@@ -67,7 +73,7 @@ public class Came : MonoBehaviour {
 
             if (GManager.instance.Stage == 9999) {
 
-                if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.DownArrow) || CrossPlatformInputManager.GetButtonDown("forward")) {
+                if (kick) {
 
                     cam.fieldOfView = 70;
                 }
@@ -102,5 +108,6 @@ public class Came : MonoBehaviour {
 
             transform.position = goal;
         }
+        kick = false;
     }
 }

@@ -128,9 +128,10 @@ public class ModeTests : GameTest
         Host.Press("forward");
         Host.Frame();
         Assert.Equal(new Vector3(-40, 6, 0), Body.velocity);
-        Assert.Equal(70f - 20f * 0.02f, p.came.GetComponent<Camera>().fieldOfView, 3);
         Assert.Equal("boost", p.runnerAudio.oneShots.Last().name);
         Assert.Equal(gm.jumpTimes / 12f, gauge.value, 3);
+        Host.Frame();
+        Assert.Equal(70f - 20f * 0.02f, p.came.GetComponent<Camera>().fieldOfView, 3);
         Host.Run(1f);
         Assert.Equal(65f, p.came.GetComponent<Camera>().fieldOfView);
 
