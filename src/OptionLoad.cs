@@ -36,9 +36,9 @@ public class OptionLoad : MonoBehaviour
         break;
       case 5:
         slider = gameObject.GetComponent<Slider>();
-        // A target frame rate of 0 means no limit, shown on the slider as 121, one step past the
-        // highest fixed value.
-        if (Application.targetFrameRate == 0)//無制限の時
+        // A target frame rate of 0 (or the engine default of -1) means no limit, shown on the
+        // slider as 121, one step past the highest fixed value.
+        if (Application.targetFrameRate <= 0)//無制限の時
         {
           slider.value = 121;
         }
@@ -68,7 +68,7 @@ public class OptionLoad : MonoBehaviour
       }
       // Runs after the branch above, so a rate just reset from 121 to 0 also gets the unlimited
       // label in the same frame.
-      if (Mathf.Round(Application.targetFrameRate) == 0)
+      if (Mathf.Round(Application.targetFrameRate) <= 0)
       {
         Text.text = "無制限";
       }
