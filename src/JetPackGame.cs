@@ -67,9 +67,7 @@ public class JetPackGame : MonoBehaviour
         Obj = Instantiate(JetPack);
 
         Obj.transform.position = new Vector3(0, -3.3f, -0.7f);
-        Obj.gameObject.transform.parent = PlayerBone.gameObject.transform;
-
-        GManager.instance.Score = GManager.instance.Score;
+        Obj.transform.parent = PlayerBone.transform;
 
         // int Random.Range excludes the upper bound: tile starts in 1..19 and plusTile in 1..8.
         tile = Random.Range(1, 20);

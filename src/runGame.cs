@@ -50,8 +50,6 @@ public class runGame : MonoBehaviour
 
         audioSource = GameObject.Find("BGM Manager").GetComponent<AudioSource>();
 
-        GManager.instance.Score = GManager.instance.Score;
-
         // The int overload excludes the upper bound, so the start tile is 1..19 and the step is
         // 1..8.
         tile = Random.Range(1, 20);
