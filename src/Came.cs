@@ -98,8 +98,7 @@ public class Came : MonoBehaviour {
         // then stays still.
         if (GManager.instance.GOAL == true && timeGOAL <= 3) {
 
-            Transform run = run_chan.transform;
-            transform.LookAt(run);
+            transform.LookAt(run_chan.transform);
             Vector3 goal = transform.position;
 
             goal.x -= 4 * Time.deltaTime;

@@ -15,7 +15,6 @@ public class FadeObject : MonoBehaviour {
     }
 
     void Update () {
-        var dist = rend.material;
         // Alpha ramps linearly from 0 at hiddenDisanta to 1 at startDistance; e.g. hidden 2, start
         // 6, distance 4 gives alpha 0.5.
         float distance = Vector3.Distance(came.transform.position, transform.position);

@@ -122,8 +122,7 @@ public class GManager : MonoBehaviour {
     private void Update () {
 
         //コントローラーを動かすための処理をおこなうための設定
-        string[] controllers;
-        controllers = Input.GetJoystickNames();
+        string[] controllers = Input.GetJoystickNames();
         // Only the first joystick entry is checked; an empty name means a controller was
         // disconnected, and with no entries inputType keeps its last value.
         if (controllers.Length != 0) {

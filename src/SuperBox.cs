@@ -29,12 +29,11 @@ public class SuperBox : MonoBehaviour
     {
         if(Touched == true)
         {
-            var pos = transform;
             if(collision.gameObject.name == "Boss")
             {
                 Touched = false;
 
-                Instantiate(Effect, pos.position, pos.rotation);
+                Instantiate(Effect, transform.position, transform.rotation);
 
                 // 自分を消す
                 Destroy(gameObject);

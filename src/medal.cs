@@ -27,7 +27,7 @@ public class medal : MonoBehaviour
     void Start() {
         // The Animator is only fetched outside stage select, so the SetBool calls below need one
         // on that object.
-        image = image = gameObject.GetComponent<Image>();
+        image = gameObject.GetComponent<Image>();
         played = false;
 
         if (!selectScene) { anim = GetComponent<Animator>(); }

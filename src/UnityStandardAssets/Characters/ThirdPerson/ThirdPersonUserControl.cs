@@ -165,7 +165,6 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				}
 				if (GManager.instance.canOparation)
 				{
-					Transform transform = base.transform;
 					Vector3 position = transform.position;
 					if (GManager.instance.Stage == 999 || GManager.instance.Stage == 99999)
 					{
@@ -344,7 +343,6 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 						GManager.instance.hereMissCount += 1;
 					}
 
-					Transform transform = base.transform;
 					MISS.SetActive(true);
 
 					// Twelve effects are stacked 0.01 apart, starting at the character's position.
