@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BaneObj : MonoBehaviour {
 
-    AudioSource audioSourece;//オブジェクトのオーディオソース
+    AudioSource audioSource;//オブジェクトのオーディオソース
 
     Animator anim;//オブジェクトのアニメーション
 
@@ -12,7 +12,7 @@ public class BaneObj : MonoBehaviour {
     void Start () {
         
         anim = GetComponent<Animator>();//コンポーネントでオブジェクトからアニメーションを取得
-        audioSourece = GetComponent<AudioSource>();//コンポーネントでオブジェクトからオーディオソースを取得
+        audioSource = GetComponent<AudioSource>();//コンポーネントでオブジェクトからオーディオソースを取得
 
     }
 
@@ -21,7 +21,7 @@ public class BaneObj : MonoBehaviour {
 
             // The animator needs a trigger parameter named "Haneta".
             anim.SetTrigger("Haneta");//アニメーションを再生させる(アニメーターには別途トリガーを発火させる設定を作る必要があります)
-            audioSourece.PlayOneShot(sound);//上でセットした音を再生する
+            audioSource.PlayOneShot(sound);//上でセットした音を再生する
         }
     }
 }

@@ -118,7 +118,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			if (Input.GetButtonDown("Left") && !title && !GManager.instance.assist)
 			{
 				GManager.instance.jumpCount = 0;
-				if (GManager.instance.inputType == 0)
+				if (GManager.instance.inputType == GManager.InputType.Keyboard)
 				{
 					GameObject.Find("PauseKeyboardUI").GetComponent<Button>().onClick.Invoke();
 				}

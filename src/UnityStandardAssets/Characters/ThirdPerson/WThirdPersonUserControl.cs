@@ -23,7 +23,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		{
 			if (CrossPlatformInputManager.GetButtonDown("Left") || Input.GetKeyDown(KeyCode.Q))
 			{
-				if (GManager.instance.inputType == 0)
+				if (GManager.instance.inputType == GManager.InputType.Keyboard)
 				{
 					GameObject.Find("PauseKeyboardUI").GetComponent<Button>().onClick.Invoke();
 				}
